@@ -92,6 +92,7 @@ public class RecentRoomsTests
         Assert.Equal(2, game.Card.Rows.Count);
         Game.Frames(2);
         delete.OnPointerClick(new PointerEventData());
+        Assert.Equal("", Label());
         Game.Frames(1);
 
         Assert.Equal(new[] { "XY34ZW" }, game.Card.Rows.Select(row => row.Code));

@@ -200,7 +200,7 @@ internal sealed class RecentRoomRow : MonoBehaviour, IPointerEnterHandler, IPoin
         // switches the pill to the danger colours and widens it to fit the confirm text.
         if (armedUntil > 0 && Time.unscaledTime <= armedUntil)
         {
-            armedUntil = -1;
+            Disarm();
             owner.Delete(this);
             return;
         }
