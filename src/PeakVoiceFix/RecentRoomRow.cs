@@ -90,9 +90,9 @@ internal sealed class RecentRoomRow : MonoBehaviour, IPointerEnterHandler, IPoin
         row.code = RecentRoomUi.Text("Code", rect, font, CodeSize, RecentRoomUi.Cream,
             TextAlignmentOptions.MidlineLeft);
         row.code.characterSpacing = 2;
-        row.when = RecentRoomUi.Text("When", rect, font, TextLeft, RecentRoomUi.Dim,
+        row.when = RecentRoomUi.Text("When", rect, font, 16, RecentRoomUi.Dim,
             TextAlignmentOptions.MidlineRight);
-        row.details = RecentRoomUi.Text("Details", rect, font, TextLeft, RecentRoomUi.Muted,
+        row.details = RecentRoomUi.Text("Details", rect, font, 16, RecentRoomUi.Muted,
             TextAlignmentOptions.MidlineLeft);
         row.codeLine = RecentRoomUi.LineHeight(row.code);
         row.smallLine = RecentRoomUi.LineHeight(row.details);
@@ -100,7 +100,7 @@ internal sealed class RecentRoomRow : MonoBehaviour, IPointerEnterHandler, IPoin
         row.join = RecentRoomPill.Create(rect, "Join", font, 17, PillHeight,
             RecentRoomUi.PillCream, RecentRoomUi.PillCreamHover, RecentRoomUi.PillInk,
             () => owner.Join(row));
-        row.delete = RecentRoomPill.Create(rect, "Delete", font, TextLeft, PillHeight,
+        row.delete = RecentRoomPill.Create(rect, "Delete", font, 16, PillHeight,
             RecentRoomUi.Ghost, RecentRoomUi.GhostHover, RecentRoomUi.Cream, row.DeleteClicked);
         // Pinned to the row's right edge so its own label and icon can centre as one unit.
         foreach (var pill in new[] { row.join, row.delete })
