@@ -261,10 +261,10 @@ internal sealed class RecentRoomRow : MonoBehaviour, IPointerEnterHandler, IPoin
 
         var fill = Color.Lerp(RecentRoomUi.Ghost, RecentRoomUi.RowCurrent, highlight);
         hoverBackground.color = Color.Lerp(fill, RecentRoomUi.RowHover, hover);
-        var bar = RecentRoomUi.Accent;
+        var accentColor = RecentRoomUi.Accent;
         // The accent bar's opacity follows highlight, so it only shows on the current row.
-        bar.a = highlight;
-        accent.color = bar;
+        accentColor.a = highlight;
+        accent.color = accentColor;
 
         var armed = armedUntil > 0;
         // Join stays visibly a button at rest; delete identifies itself by the cross only.
@@ -273,7 +273,7 @@ internal sealed class RecentRoomRow : MonoBehaviour, IPointerEnterHandler, IPoin
         var crossColor = RecentRoomUi.Muted;
         // When armed, the cross is hidden because the pill shows the confirm text instead.
         crossColor.a = armed ? 0f : Mathf.Clamp01(delete.Emphasis + delete.HoverAmount);
-        foreach (var bar2 in cross) bar2.color = crossColor;
+        foreach (var crossBar in cross) crossBar.color = crossColor;
 
         // The join pill follows the animated delete width so the two never overlap.
         deleteShown = dt > 0
