@@ -329,7 +329,7 @@ internal sealed class RecentRoomRow : MonoBehaviour, IPointerEnterHandler, IPoin
     private void PlaceText(float reserve, float finalReserve, float rowWidth)
     {
         const float gap = 12, detailsGap = 12;
-        var rows = 20f;
+        var firstLine = 20f;
         var available = rowWidth - TextLeft - reserve;
         // Row 400 with reserve 136 leaves 248 here. The branch is chosen against the final
         // reserve, so the layout does not flip halfway through the pill animation.
@@ -342,9 +342,9 @@ internal sealed class RecentRoomRow : MonoBehaviour, IPointerEnterHandler, IPoin
             if (code.enableAutoSizing) { code.enableAutoSizing = false; code.fontSize = CodeSize; }
             // The code's right inset also leaves room for the time text plus the gap, so the two
             // never overlap on the shared line.
-            RecentRoomUi.PlaceLine(code, TextLeft, reserve + whenWidth + gap, rows, codeLine);
-            RecentRoomUi.PlaceLine(when, TextLeft, reserve, rows, smallLine);
-            RecentRoomUi.PlaceLine(details, TextLeft, reserve, rows + 22, smallLine);
+            RecentRoomUi.PlaceLine(code, TextLeft, reserve + whenWidth + gap, firstLine, codeLine);
+            RecentRoomUi.PlaceLine(when, TextLeft, reserve, firstLine, smallLine);
+            RecentRoomUi.PlaceLine(details, TextLeft, reserve, firstLine + 22, smallLine);
             return;
         }
 
@@ -358,16 +358,16 @@ internal sealed class RecentRoomRow : MonoBehaviour, IPointerEnterHandler, IPoin
             code.enableAutoSizing = shrink;
             if (!shrink) code.fontSize = CodeSize;
         }
-        RecentRoomUi.PlaceLine(code, TextLeft, reserve, rows, codeLine);
+        RecentRoomUi.PlaceLine(code, TextLeft, reserve, firstLine, codeLine);
         // The details width leaves room for the time, but never drops below 90 (or the whole
         // space, if that is smaller) and never goes below 0. With 248 available and time 80 it is
         // 156.
         var detailsMax = Mathf.Clamp(available - whenWidth - detailsGap,
             Mathf.Min(90f, available), Mathf.Max(0f, available));
-        RecentRoomUi.PlaceLine(details, TextLeft, rowWidth - TextLeft - detailsMax, rows + 22, smallLine);
+        RecentRoomUi.PlaceLine(details, TextLeft, rowWidth - TextLeft - detailsMax, firstLine + 22, smallLine);
         // The time goes on the details line, starting just after the details and ending at the
         // pill reserve.
-        RecentRoomUi.PlaceLine(when, TextLeft + detailsMax + detailsGap, reserve, rows + 22, smallLine);
+        RecentRoomUi.PlaceLine(when, TextLeft + detailsMax + detailsGap, reserve, firstLine + 22, smallLine);
     }
 
     private static void SetRect(RectTransform target, Vector2 size, Vector2 position)
